@@ -1,0 +1,35 @@
+/*
+ * While exactly three fingers touch, each child rigidbody's transform moves away from centr each
+ * second by its offset from centr.
+ */
+using UnityEngine;
+
+public class desTest1 : MonoBehaviour
+{
+    public Transform centr;
+    public Rigidbody[] detal;
+
+    // Use this for initialization
+    void Start()
+    {
+        detal = GetComponentsInChildren<Rigidbody>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (Input.touchCount == 3)
+        {
+            foreach (Rigidbody r in detal)
+            {
+                Vector3 i = r.transform.position - centr.position;
+                float dist;
+
+                // This compares distances from the world origin, not from centr, so a part stops
+                // once its origin distance exceeds centr's by 3.
+                dist = r.transform.position.magnitude - centr.transform.position.magnitude;
+                if (dist < 3) r.transform.Translate(i * Time.deltaTime, Space.World);
+            }
+        }
+    }
+}
