@@ -141,7 +141,7 @@ public class MenuCamBackUp : MonoBehaviour {
                     CAM.GetComponent<camTest>().enabled = true;
                     CAM.GetComponent<TouchCam>().enabled = true;
                     gameObject.GetComponent<TCamForDes>().enabled = true;
-                    gameObject.GetComponent<MenuCam>().enabled = false;
+                    gameObject.GetComponent<MenuCamBackUp>().enabled = false;
                 }
                 break;
             case Menu.exit:

@@ -81,7 +81,7 @@ public class TCamTrigger : MonoBehaviour
 
                 }
 
-                if (up.GetComponent<UpTrig>().up == false && yt < 0 )
+                if (up.GetComponent<UpTrig>().IsTouchingWall == false && yt < 0 )
                 {
                     rotationY += Input.GetTouch(0).deltaPosition.y * sensY * Time.deltaTime;
                     rotationY = ClampAngle(rotationY, minimumY, maximumY);
