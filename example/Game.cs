@@ -107,7 +107,7 @@ public static class Game
         var step = new Vector2[fingers];
         for (int i = 0; i < fingers; i++)
         {
-            at[i] = Centre + new Vector2(fingers == 2 ? (i == 0 ? -100 : 100) : 40 * i, 0);
+            at[i] = Centre + new Vector2(fingers == 2 ? (i == 0 ? -300 : 300) : 40 * i, 0);
             step[i] = fingers == 2 ? new Vector2(i == 0 ? -delta.x / 2 : delta.x / 2, 0) : delta;
         }
         Frame(Fingers(at, TouchPhase.Began, null));

@@ -197,6 +197,7 @@ public static class Scenes
         touch.Cams = cam.transform;
         touch.camPivot = pivot.transform;
         touch.sensX = touch.sensY = 5;
+        touch.sensZ = 1.5f;
         var follow = game.AddComponent<camTest>();
         follow.enabled = false;
         follow.stick = pivot.transform;
@@ -321,6 +322,7 @@ public static class Scenes
         touch.ZoomDistance = -5;
         touch.rotationX = 270;
         touch.sensX = touch.sensY = 5;
+        touch.sensZ = 1.5f;
         var follow = game.AddComponent<camTest>();
         follow.enabled = false;
         follow.stick = pivot.transform;
