@@ -146,14 +146,6 @@ public static class Scenes
     {
         var sun = Make("Sun", new Vector3(0, 20, 0));
         sun.transform.rotation = Quaternion.Euler(50, 0, 0);
-        Ground();
-        var spawn = Make("DesModelSpawPos", Vector3.zero);
-        var pivot = Make("SpPivot", new Vector3(0, 1, 0), spawn.transform);
-        var game = Make("GameCamera", pivot.transform.position);
-        game.transform.rotation = Quaternion.Euler(0, 270, 0);
-        var posCam = Make("posCam", Vector3.zero, game.transform);
-        posCam.transform.localPosition = new Vector3(0, 0.8f, -5);
-
         var mainM = Make("MainM", Eye).transform;
         Des("Play", At(Eye, MainView, -2.2f, 0, 6), mainM);
         Des("Options", At(Eye, MainView, 0, 0, 6), mainM);
@@ -192,25 +184,19 @@ public static class Scenes
         UiButton("Back", canvas, menu.Back);
         Hidden("fps", canvas);
 
-        var touch = game.AddComponent<TouchCam>();
-        touch.enabled = false;
-        touch.Cams = cam.transform;
-        touch.camPivot = pivot.transform;
-        touch.sensX = touch.sensY = 5;
-        touch.sensZ = 1.5f;
-        var follow = game.AddComponent<camTest>();
-        follow.enabled = false;
-        follow.stick = pivot.transform;
+        var game = GameArea(cam, 270, new Vector3(0, 0.8f, -5));
+        var posCam = game.transform.FindChild("posCam");
+        var spawn = Find("DesModelSpawPos");
 
         menu.rotSpeed = 5;
         menu.MainM = mainM;
         menu.GameCamera = game;
         menu.MCamStartP = start.transform;
-        menu.posCam = posCam.transform;
-        menu.SelectObjPos = GameObject.Find("SelectObjPos").transform;
+        menu.posCam = posCam;
+        menu.SelectObjPos = Find("SelectObjPos");
         menu.LineOfObj = line;
-        menu.DesModelSpawPos = spawn.transform;
-        menu.SpPivot = pivot.transform;
+        menu.DesModelSpawPos = spawn;
+        menu.SpPivot = spawn.GetChild(0);
         menu.svet = sun.transform;
         menu.canv = canvas.gameObject;
         menu.opt = options.gameObject;
@@ -226,7 +212,7 @@ public static class Scenes
         Shot<BDES4EVO>(shooter.bullet);
         shooter.Spos = spos.transform;
         shooter.Menus = pause;
-        shooter.posCam = posCam.transform;
+        shooter.posCam = posCam;
         shooter.CAM = game;
         shooter.menuBL = UiButton("Escape", canvas, shooter.Escape);
         shooter.menuBR = UiButton("Escape", canvas, shooter.Escape);
@@ -264,14 +250,6 @@ public static class Scenes
     /// <summary>"3d": MenuCam and TCamForDes; "backup": MenuCamBackUp as the menu, MenuCam disabled beside it.</summary>
     static void Shooter(bool backup)
     {
-        Ground();
-        var spawn = Make("DesModelSpawPos", Vector3.zero);
-        var pivot = Make("SpPivot", new Vector3(0, 1, 0), spawn.transform);
-        var game = Make("GameCamera", pivot.transform.position);
-        if (!backup) game.transform.rotation = Quaternion.Euler(0, 270, 0);
-        var posCam = Make("posCam", Vector3.zero, game.transform);
-        posCam.transform.localPosition = new Vector3(-0.19f, 0.8f, backup ? -3f : -3.5f);
-
         var mainM = Make("MainM", Eye).transform;
         Capsule("Start", At(Eye, MainView, -2.2f, 0, 6), mainM);
         Capsule("Options", At(Eye, MainView, 0, 0, 6), mainM);
@@ -314,6 +292,59 @@ public static class Scenes
         fire.transform.localPosition = new Vector3(1.6f, -0.7f, 2);
         fire.GetComponent<MeshRenderer>().enabled = false;
 
+        // In "backup" the game camera starts unrotated: MenuCamBackUp eases from the world rotation.
+        var game = GameArea(cam, backup ? 0 : 270, new Vector3(-0.19f, 0.8f, backup ? -3f : -3.5f));
+        var posCam = game.transform.FindChild("posCam");
+        var spawn = Find("DesModelSpawPos");
+
+        menu.rotSpeed = 5;
+        menu.MainM = mainM;
+        menu.CAM = game;
+        menu.MCamStartP = Eye;
+        menu.posCam = posCam;
+        menu.SelectObjPos = Find("SelectObjPos");
+        menu.LineOfObj = line;
+        menu.DesModelSpawPos = spawn;
+        menu.boxButton = box;
+        menu.EscVisPos = visible.transform;
+        menu.EscInVis = invisible.transform;
+
+        shooter.bullet = Bullet<BDES4BOX>("Bullet");
+        shooter.bulletGround = Bullet<BDesGround>("GroundBullet");
+        shooter.Spos = spos.transform;
+        shooter.Menus = pause;
+        shooter.posCam = posCam;
+        shooter.CAM = game;
+
+        if (backup)
+        {
+            backUp.rotSpeed = 5;
+            backUp.CAM = game;
+            backUp.MCamStartP = Eye;
+            backUp.posCam = posCam;
+            backUp.SelectObjPos = menu.SelectObjPos;
+            backUp.LineOfObj = line;
+            backUp.SelObj = line.GetChild(0);
+        }
+    }
+
+    static Transform Find(string name)
+    {
+        return GameObject.Find(name).transform;
+    }
+
+    /// <summary>
+    /// The ground, the spawn point with its pivot SpPivot, and the game camera over the pivot with
+    /// posCam, TouchCam (turning it, zooming cam) and camTest, both off until the menu hands over.
+    /// </summary>
+    static GameObject GameArea(GameObject cam, float yaw, Vector3 posCam)
+    {
+        Ground();
+        var spawn = Make("DesModelSpawPos", Vector3.zero);
+        var pivot = Make("SpPivot", new Vector3(0, 1, 0), spawn.transform);
+        var game = Make("GameCamera", pivot.transform.position);
+        game.transform.rotation = Quaternion.Euler(0, yaw, 0);
+        Make("posCam", Vector3.zero, game.transform).transform.localPosition = posCam;
         var touch = game.AddComponent<TouchCam>();
         touch.enabled = false;
         touch.Cams = cam.transform;
@@ -326,36 +357,7 @@ public static class Scenes
         var follow = game.AddComponent<camTest>();
         follow.enabled = false;
         follow.stick = pivot.transform;
-
-        menu.rotSpeed = 5;
-        menu.MainM = mainM;
-        menu.CAM = game;
-        menu.MCamStartP = Eye;
-        menu.posCam = posCam.transform;
-        menu.SelectObjPos = GameObject.Find("SelectObjPos").transform;
-        menu.LineOfObj = line;
-        menu.DesModelSpawPos = spawn.transform;
-        menu.boxButton = box;
-        menu.EscVisPos = visible.transform;
-        menu.EscInVis = invisible.transform;
-
-        shooter.bullet = Bullet<BDES4BOX>("Bullet");
-        shooter.bulletGround = Bullet<BDesGround>("GroundBullet");
-        shooter.Spos = spos.transform;
-        shooter.Menus = pause;
-        shooter.posCam = posCam.transform;
-        shooter.CAM = game;
-
-        if (backup)
-        {
-            backUp.rotSpeed = 5;
-            backUp.CAM = game;
-            backUp.MCamStartP = Eye;
-            backUp.posCam = posCam.transform;
-            backUp.SelectObjPos = menu.SelectObjPos;
-            backUp.LineOfObj = line;
-            backUp.SelObj = line.GetChild(0);
-        }
+        return game;
     }
 
     static GameObject Wall(Vector3 position, Vector3 size)
