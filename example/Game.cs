@@ -110,10 +110,10 @@ public static class Game
             at[i] = Centre + new Vector2(fingers == 2 ? (i == 0 ? -300 : 300) : 40 * i, 0);
             step[i] = fingers == 2 ? new Vector2(i == 0 ? -delta.x / 2 : delta.x / 2, 0) : delta;
         }
+        bool still = delta.x == 0 && delta.y == 0;
         Frame(Fingers(at, TouchPhase.Began, null));
         for (int f = 0; f < frames && !Quit; f++)
         {
-            bool still = delta.x == 0 && delta.y == 0;
             for (int i = 0; i < fingers; i++) at[i] += step[i];
             Frame(Fingers(at, still ? TouchPhase.Stationary : TouchPhase.Moved, still ? null : step));
         }

@@ -106,16 +106,9 @@ public static class Scenes
         selectObjPos.AddComponent<BoxCollider>().isTrigger = true;
         var line = Make("LineOfObj", slot).transform;
         selectObjPos.AddComponent<SelTrig>().LineOfObj = line;
-        if (ui)
-        {
-            Target<ListTest, MeshCollider, SphereCollider>("Box", slot, line);
-            Target<ListEVO, BoxCollider, BoxCollider>("Evo", slot + new Vector3(0, 0, -8), line);
-        }
-        else
-        {
-            Target<ListTest, MeshCollider, SphereCollider>("Box", slot, line);
-            Target<ListTest, MeshCollider, SphereCollider>("Ball", slot + new Vector3(0, 0, -8), line);
-        }
+        Target<ListTest, MeshCollider, SphereCollider>("Box", slot, line);
+        if (ui) Target<ListEVO, BoxCollider, BoxCollider>("Evo", slot + new Vector3(0, 0, -8), line);
+        else Target<ListTest, MeshCollider, SphereCollider>("Ball", slot + new Vector3(0, 0, -8), line);
         Target<ListTest, MeshCollider, SphereCollider>("Soon", slot + new Vector3(0, 0, -16), line);
         return line;
     }
@@ -399,8 +392,9 @@ public static class Scenes
     static void Side<T>(string name, Vector3 position, Transform camera) where T : Component, new()
     {
         var side = Make(name, position, camera);
-        side.AddComponent<BoxCollider>().isTrigger = true;
-        side.GetComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+        var trigger = side.AddComponent<BoxCollider>();
+        trigger.isTrigger = true;
+        trigger.size = new Vector3(0.5f, 0.5f, 0.5f);
         side.AddComponent<T>();
     }
 

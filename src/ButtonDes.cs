@@ -34,7 +34,7 @@ public class ButtonDes : MonoBehaviour
         switch (status)
         {
             case BStat.form:
-                Show(true, true);
+                Show(true);
                 transform.position = Vector3.Lerp(transform.position, home, 0.2f);
                 break;
             case BStat.sbor:
@@ -49,7 +49,7 @@ public class ButtonDes : MonoBehaviour
                 GetComponent<Collider>().enabled = false;
                 break;
             case BStat.razbros:
-                Show(false, false);
+                Show(false);
                 break;
             case BStat.randomR:
                 GetComponent<Collider>().enabled = false;
@@ -59,9 +59,9 @@ public class ButtonDes : MonoBehaviour
         }
     }
 
-    void Show(bool col, bool ren)
+    void Show(bool on)
     {
-        GetComponent<Collider>().enabled = col;
-        GetComponent<MeshRenderer>().enabled = ren;
+        GetComponent<Collider>().enabled = on;
+        GetComponent<MeshRenderer>().enabled = on;
     }
 }
