@@ -134,7 +134,7 @@ public class MenuCam : MonoBehaviour {
 						noPos = hit.transform.FindChild("NoPos").position;
 						yesHidPos = hit.transform.FindChild("YesHidPos").position;
 						noHidPos = hit.transform.FindChild("NoHidPos").position;
-						// Yes/No slerp toward 180 about x to flip in. The No handler uses -180 to
+						// Yes/No slerp toward 180 about x to flip in. The No handler uses 0 to
 						// flip them back.
 						butRot = Quaternion.Euler(180,0,0);
 						value = Menu.exit;
@@ -211,7 +211,7 @@ public class MenuCam : MonoBehaviour {
 						yesPos =hit.transform.parent.FindChild("YesHidPos").position;
 						noPos = hit.transform.parent.FindChild("NoHidPos").position;
 
-						butRot = Quaternion.Euler(-180,0,0);
+						butRot = Quaternion.Euler(0,0,0);
 						value = Menu.exit;
 
 
@@ -593,10 +593,11 @@ public class MenuCam : MonoBehaviour {
 			
 			
 			
-			// Re-arming only on TouchPhase.Ended limits each gesture to one slot change.
+			// Re-arming only on TouchPhase.Ended, or once no finger is left, limits each gesture to one
+			// slot change.
 			if(!enable)
 			{
-				if(Input.GetTouch(0).phase == TouchPhase.Ended )
+				if(Input.touchCount == 0 || Input.GetTouch(0).phase == TouchPhase.Ended )
 				{
 					enable = true;
 				}

@@ -227,13 +227,13 @@ public class MenuCamBackUp : MonoBehaviour {
                 if(dist> 5.34f)
                 if(LineOfObj.position.z<SelObjp.z)
                 {
-                    dvigr = true;
+                    dvigl = true;
                     enable = false;
                 }
                 else
                     if (LineOfObj.position.z > SelObjp.z)
                     {
-                    dvigl = true;
+                    dvigr = true;
                     enable = false;
                     }
             }

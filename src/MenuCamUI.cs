@@ -150,7 +150,7 @@ public class MenuCamUI : MonoBehaviour
 
     void Update()
     {
-        if (Time.timeScale != 1f)
+        if (Time.timeScale != 1f && Time.timeScale != 0f)
         {
             t = 1f / Time.timeScale;
         }
@@ -242,16 +242,16 @@ public class MenuCamUI : MonoBehaviour
                         else
                         {
                             gameObject.GetComponent<Beda>().AdRed();
-                        }
-                        if(gameObject.GetComponent<Beda>().AdReady)
-                        {
-                            Advalue = Menu.selectStart;
-                            value = Menu.AdsMenu;
-                        }
-                        else
-                        {
-                            value = Menu.selectStart;
-                            RotSound();
+                            if(gameObject.GetComponent<Beda>().AdReady)
+                            {
+                                Advalue = Menu.selectStart;
+                                value = Menu.AdsMenu;
+                            }
+                            else
+                            {
+                                value = Menu.selectStart;
+                                RotSound();
+                            }
                         }
                     }
 
@@ -360,20 +360,20 @@ public class MenuCamUI : MonoBehaviour
                         else
                         {
                             gameObject.GetComponent<Beda>().AdRed();
-                        }
-                        if (gameObject.GetComponent<Beda>().AdReady)
-                        {
-                            Advalue = Menu.restart;
-                            value = Menu.AdsMenu;
-                        }
-                        else
-                        {
-                            ButSound();
-                            RemoveBullets();
-                            BullTrigg.shottt = true;
-                            gameObject.GetComponent<TCamUI>().ListofDes.Clear();
-                            value = Menu.restart;
-                            GameCamera.transform.rotation = Quaternion.Euler(transform.rotation.x, 270, transform.rotation.z);
+                            if (gameObject.GetComponent<Beda>().AdReady)
+                            {
+                                Advalue = Menu.restart;
+                                value = Menu.AdsMenu;
+                            }
+                            else
+                            {
+                                ButSound();
+                                RemoveBullets();
+                                BullTrigg.shottt = true;
+                                gameObject.GetComponent<TCamUI>().ListofDes.Clear();
+                                value = Menu.restart;
+                                GameCamera.transform.rotation = Quaternion.Euler(transform.rotation.x, 270, transform.rotation.z);
+                            }
                         }
                     }
                     if (hit.transform.gameObject.name == "NoR")
@@ -401,18 +401,18 @@ public class MenuCamUI : MonoBehaviour
                         else
                         {
                             gameObject.GetComponent<Beda>().AdRed();
-                        }
-                        if (gameObject.GetComponent<Beda>().AdReady)
-                        {
-                            Advalue = Menu.toMainm;
-                            value = Menu.AdsMenu;
-                        }
-                        else
-                        {
-                            RemoveBullets();
-                            value = Menu.toMainm;
-                            RotSound();
-                            Destroy(PMenu);
+                            if (gameObject.GetComponent<Beda>().AdReady)
+                            {
+                                Advalue = Menu.toMainm;
+                                value = Menu.AdsMenu;
+                            }
+                            else
+                            {
+                                RemoveBullets();
+                                value = Menu.toMainm;
+                                RotSound();
+                                Destroy(PMenu);
+                            }
                         }
                     }
                     // Cancelling restores the pause buttons, with Mmenu set to form, and sends the
@@ -827,11 +827,11 @@ public class MenuCamUI : MonoBehaviour
                     dvigr = false;
                 }
             }
-            // Steps are re-enabled only when the touch ends, so one continuous swipe moves at most
-            // one slot.
+            // Steps are re-enabled only when the touch ends or no finger is left, so one continuous
+            // swipe moves at most one slot.
             if (!enable)
             {
-                if (Input.GetTouch(0).phase == TouchPhase.Ended)
+                if (Input.touchCount == 0 || Input.GetTouch(0).phase == TouchPhase.Ended)
                 {
                     enable = true;
                 }

@@ -186,9 +186,8 @@ public class TCamForDes : MonoBehaviour
 
                         napr = Spos.transform.position - hit.point;
 
-                        // Queued target shots get no behaviour enabled here, and AllFire only
-                        // enables BDesGround, so these projectiles are never activated by this
-                        // class.
+                        // Queued target shots get no behaviour enabled here; AllFire enables
+                        // their BDES4BOX.
                         GameObject bulletTemp = Instantiate(bullet, Spos.transform.position, Quaternion.LookRotation(-napr)) as GameObject;
                         burst.Add(bulletTemp);
 
@@ -218,12 +217,13 @@ public class TCamForDes : MonoBehaviour
                             AllFire();               
                         }
 
-                        // Leaving slow motion this way does not clear burst, so queued projectiles
-                        // stay and count against the limit of five.
+                        // Leaving slow motion this way also releases the queued projectiles and
+                        // re-enables the destructibles.
                         if (hit.collider.gameObject.name == "Slomo")
                         {
                             slomo = false;
                             ttime = ETime.normTime;
+                            AllFire();
 
                             if(transform.FindChild("Fire").GetComponent<MeshRenderer>().enabled == true)
                             {
@@ -323,8 +323,8 @@ public class TCamForDes : MonoBehaviour
     }
 
     /// <summary>
-    /// Enables the ground behaviour on each queued projectile that has one, skipping destroyed
-    /// entries, then empties the queue and re-enables the destructibles.
+    /// Enables the ground or box behaviour on each queued projectile that has one, skipping
+    /// destroyed entries, then empties the queue and re-enables the destructibles.
     /// </summary>
     void AllFire()
     {
@@ -337,6 +337,10 @@ public class TCamForDes : MonoBehaviour
                 {
                   
                     bul.GetComponent<BDesGround>().enabled = true;
+                }
+                if(bul.GetComponent<BDES4BOX>())
+                {
+                    bul.GetComponent<BDES4BOX>().enabled = true;
                 }
 
              }

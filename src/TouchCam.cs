@@ -45,9 +45,9 @@ public class TouchCam : MonoBehaviour
     {
         // The targets keep the pivot's x and z from enable time, so moving the pivot later does
         // not update them; Low sits 0.6 above camStPosY and High 0.6 below.
-        camStPos = new Vector3(camPivot.position.x, camStPosY, camPivot.position.z);
-        camLowPos = new Vector3(camPivot.position.x, camStPosY + 0.6f, camPivot.position.z);
-        camHiPos = new Vector3(camPivot.position.x, camStPosY - 0.6f, camPivot.position.z);
+        camStPos = new Vector3(camPivot.localPosition.x, camStPosY, camPivot.localPosition.z);
+        camLowPos = new Vector3(camPivot.localPosition.x, camStPosY + 0.6f, camPivot.localPosition.z);
+        camHiPos = new Vector3(camPivot.localPosition.x, camStPosY - 0.6f, camPivot.localPosition.z);
     }
 
     // Use this for initialization
@@ -78,8 +78,8 @@ public class TouchCam : MonoBehaviour
         if (rotationY > maximumY) rotationY = maximumY;
 
         // Time.deltaTime is scaled, so multiplying by 1/timeScale keeps turning and zoom at the
-        // same real-time speed; timeScale 0.5 gives a factor of 2.
-        if (Time.timeScale != 1) TimeScaleFactor = 1f / Time.timeScale; else TimeScaleFactor = 1f;
+        // same real-time speed; timeScale 0.5 gives a factor of 2. At timeScale 0 nothing moves.
+        if (Time.timeScale != 1 && Time.timeScale != 0) TimeScaleFactor = 1f / Time.timeScale; else TimeScaleFactor = 1f;
         // Tilt only switches to High or Low at ZoomDistance -3.1 or closer, where for example
         // rotationY 32 gives High. Farther out, the last pose is kept until pitch returns within
         // ±30.

@@ -25,9 +25,8 @@ public class desTest1 : MonoBehaviour
                 Vector3 i = r.transform.position - centr.position;
                 float dist;
 
-                // This compares distances from the world origin, not from centr, so a part stops
-                // once its origin distance exceeds centr's by 3.
-                dist = r.transform.position.magnitude - centr.transform.position.magnitude;
+                // A part stops once it is 3 from centr.
+                dist = i.magnitude;
                 if (dist < 3) r.transform.Translate(i * Time.deltaTime, Space.World);
             }
         }

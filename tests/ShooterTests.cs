@@ -51,11 +51,17 @@ public class ShooterTests
         Assert.False(Play.Find("Box(Clone)").GetComponent<ListTest>().enabled);
         Play.Do("tap Fire", "wait 700");
         Assert.Equal(0, Play.Count("GroundBullet(Clone)"));
-        Assert.Equal(1, Play.Count("Bullet(Clone)"));
-        Assert.NotNull(Play.Part("Box", "Leg"));
+        Assert.Equal(0, Play.Count("Bullet(Clone)"));
+        Assert.Null(Play.Part("Box", "Leg"));
         Assert.True(Play.Find("Box(Clone)").GetComponent<ListTest>().enabled);
         Assert.Equal(1f, Time.timeScale, 3);
         Assert.False(Play.Shown("Fire"));
+        // Leaving slow motion by Slomo releases the queue and the destructibles too.
+        Play.Do("tap Slomo", "wait 60", "tapat 640 60", "tap Slomo");
+        Assert.Empty(Play.Cam<TCamForDes>().burst);
+        Assert.True(Play.Find("Box(Clone)").GetComponent<ListTest>().enabled);
+        Play.Do("wait 60");
+        Assert.Equal(0, Play.Count("GroundBullet(Clone)"));
         Assert.Contains("load des1", Play.Do("fingers 3 1"));
         Assert.Equal("des1", Game.Scene);
     }
@@ -97,6 +103,8 @@ public class ShooterTests
         Play.Do("tap Back", "wait 90", "tap Start", "wait 90", "swipe -20", "wait 60");
         Assert.Equal(2, MenuCamBackUp.number);
         Assert.Equal(8f, Play.Find("LineOfObj").transform.position.z, 2);
+        Play.Do("drag -5 0 30", "wait 60");
+        Assert.InRange(Play.Find("LineOfObj").transform.position.z, 7.6f, 8f);
         Play.Do("tap SelectStart", "wait 60");
         Assert.False(Play.Cam<MenuCamBackUp>().enabled);
         Assert.True(Play.Cam<TCamForDes>().enabled);
@@ -112,7 +120,9 @@ public class ShooterTests
     [Fact]
     public void TouchCamTurnsWithinThePitchLimitAndZoomsWithinItsRange()
     {
-        Play.UiGame();
+        Play.Load("ui", cam => { cam.GetComponent<Beda>().gameId = ""; Play.Find("DesModelSpawPos").transform.position = new Vector3(0, 0, 4); });
+        Play.Do("tap Play", "wait 90", "tap Select", "wait 240");
+        Assert.Equal(4f, Play.Find("SpPivot").transform.position.z, 2);
         var touch = Play.Find("GameCamera").GetComponent<TouchCam>();
         Play.Do("drag 30 0 10");
         Assert.Equal(295f, touch.rotationX, 0);
@@ -127,5 +137,9 @@ public class ShooterTests
         Assert.Equal(-2.5f, touch.ZoomDistance);
         Play.Do("drag 0 -100 60");
         Assert.Equal(-60f, touch.rotationY, 1);
+        Play.Cam<TCamUI>().enabled = false;
+        Time.timeScale = 0;
+        Play.Do("drag 30 0 10");
+        Assert.Equal(295f, touch.rotationX, 0);
     }
 }

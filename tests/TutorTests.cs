@@ -33,18 +33,19 @@ public class TutorTests
     }
 
     [Fact]
-    public void ThreeFingersPushThePartsApartUntilThreeFartherThanCentr()
+    public void ThreeFingersPushThePartsApartUntilThreeFromCentr()
     {
-        Play.Load("des1");
+        // centr away from the origin, Part4 between them.
+        Play.Load("des1", cam => Play.Find("Crate").transform.position = new Vector3(0, 0, -10));
         Play.Do("fingers 2 60");
         Assert.Equal(0.5f, Play.Find("Part1").transform.position.x, 3);
         Play.Do("fingers 3 60");
         Assert.True(Play.Find("Part1").transform.position.x > 1.2f);
         Play.Do("fingers 3 200");
+        var centr = Play.Find("centr").transform.position;
         foreach (var name in new[] { "Part1", "Part2", "Part3", "Part4" })
         {
-            float beyond = Play.Find(name).transform.position.magnitude - 1f;
-            Assert.InRange(beyond, 3f, 3.2f);
+            Assert.InRange(Vector3.Distance(Play.Find(name).transform.position, centr), 3f, 3.2f);
         }
         var settled = Play.Find("Part3").transform.position;
         Play.Do("fingers 3 30");
