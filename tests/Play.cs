@@ -75,9 +75,9 @@ static class Play
     }
 
     /// <summary>"ui" without an ad loaded, Play, Select: the game is on with the first target.</summary>
-    public static void UiGame()
+    public static void UiGame(Action<GameObject> beforeFirstFrame = null)
     {
-        Load("ui", cam => cam.GetComponent<Beda>().gameId = "");
+        Load("ui", cam => { cam.GetComponent<Beda>().gameId = ""; if (beforeFirstFrame != null) beforeFirstFrame(cam); });
         Do("tap Play", "wait 90", "tap Select", "wait 240");
     }
 

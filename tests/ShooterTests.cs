@@ -120,8 +120,7 @@ public class ShooterTests
     [Fact]
     public void TouchCamTurnsWithinThePitchLimitAndZoomsWithinItsRange()
     {
-        Play.Load("ui", cam => { cam.GetComponent<Beda>().gameId = ""; Play.Find("DesModelSpawPos").transform.position = new Vector3(0, 0, 4); });
-        Play.Do("tap Play", "wait 90", "tap Select", "wait 240");
+        Play.UiGame(cam => Play.Find("DesModelSpawPos").transform.position = new Vector3(0, 0, 4));
         Assert.Equal(4f, Play.Find("SpPivot").transform.position.z, 2);
         var touch = Play.Find("GameCamera").GetComponent<TouchCam>();
         Play.Do("drag 30 0 10");
