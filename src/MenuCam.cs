@@ -127,7 +127,7 @@ public class MenuCam : MonoBehaviour {
 					{
 						// Every capsule collider under the tapped menu's root is kept, so
 						// ChangeLayerMenu can switch them all.
-						menuColls = (CapsuleCollider[])hit.transform.root.GetComponentsInChildren<CapsuleCollider>();
+						menuColls = hit.transform.root.GetComponentsInChildren<CapsuleCollider>();
 						yes = hit.transform.FindChild("Yes");
 						no = hit.transform.FindChild("No");
 						yesPos = hit.transform.FindChild("YesPos").position;
@@ -142,7 +142,7 @@ public class MenuCam : MonoBehaviour {
 
 					if(hit.transform.gameObject.name=="ToMainM")
 					{
-						menuColls = (CapsuleCollider[])hit.transform.root.GetComponentsInChildren<CapsuleCollider>();
+						menuColls = hit.transform.root.GetComponentsInChildren<CapsuleCollider>();
 						eXBut = hit.transform.parent.FindChild("Exit");
 						eXButSPos = PMenu.transform.FindChild("ExSP").position;
 						yes = hit.transform.FindChild("Yes");

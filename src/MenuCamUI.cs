@@ -717,8 +717,7 @@ public class MenuCamUI : MonoBehaviour
                         {
                             Vector3 bottom = new Vector3(SelectedObjPosition.x, SelectedObjPosition.y, SelectedObjPosition.z + 8);
                             dist = Vector3.Distance(LineOfObj.position, bottom);
-                            float mswipe = 0f + Input.GetTouch(0).deltaPosition.x;
-                            LineOfObj.Translate(Vector3.forward * Time.deltaTime * -mswipe * 2f);
+                            LineOfObj.Translate(Vector3.forward * Time.deltaTime * -Input.GetTouch(0).deltaPosition.x * 2f);
                             if (dist < 6.5f)
                             {
                                 SelectedObjPosition = bottom;
@@ -748,8 +747,7 @@ public class MenuCamUI : MonoBehaviour
                         {
                             Vector3 top = new Vector3(SelectedObjPosition.x, SelectedObjPosition.y, SelectedObjPosition.z - 8);
                             dist = Vector3.Distance(LineOfObj.position, top);
-                            float mswipe = 0f + Input.GetTouch(0).deltaPosition.x;
-                            LineOfObj.Translate(Vector3.back * Time.deltaTime * mswipe * 2f);
+                            LineOfObj.Translate(Vector3.back * Time.deltaTime * Input.GetTouch(0).deltaPosition.x * 2f);
                             if (dist < 6.5f)
                             {
                                 SelectedObjPosition = top;

@@ -376,11 +376,7 @@ public class TCamForDes : MonoBehaviour
     /// </summary>
     void TimeTune(float acTime)
     {
-        var currentTimeScale = Time.timeScale;
-
-
-
-            Time.timeScale = Mathf.Lerp(currentTimeScale, acTime, 0.1f);
+            Time.timeScale = Mathf.Lerp(Time.timeScale, acTime, 0.1f);
 
             // Keeps physics steps in step with the timescale, 0.02 s at full speed, so slow motion
             // stays smooth and has no large jumps.

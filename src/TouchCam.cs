@@ -163,22 +163,19 @@ public class TouchCam : MonoBehaviour
                 // within a tiny tolerance.
                 if (camPivot.localPosition != camStPos)
                 {
-                    Vector3 a = camPivot.localPosition;
-                    camPivot.localPosition = Vector3.Lerp(a, camStPos, 0.05f);
+                    camPivot.localPosition = Vector3.Lerp(camPivot.localPosition, camStPos, 0.05f);
                 }
                 break;
             case Poses.High:
                 if (camPivot.localPosition != camHiPos)
                 {
-                    Vector3 a = camPivot.localPosition;
-                    camPivot.localPosition = Vector3.Lerp(a, camHiPos, 0.05f);
+                    camPivot.localPosition = Vector3.Lerp(camPivot.localPosition, camHiPos, 0.05f);
                 }
                 break;
             case Poses.Low:
                 if (camPivot.localPosition != camLowPos)
                 {
-                    Vector3 a = camPivot.localPosition;
-                    camPivot.localPosition = Vector3.Lerp(a, camLowPos, 0.05f);
+                    camPivot.localPosition = Vector3.Lerp(camPivot.localPosition, camLowPos, 0.05f);
                 }
                 break;
         }
