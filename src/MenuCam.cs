@@ -342,7 +342,7 @@ public class MenuCam : MonoBehaviour {
 				{
 					transform.SetParent(CAM.transform);
 					transform.localPosition = new Vector3(-0.19f, 0.8f, -3.5f);
-					transform.localRotation = Quaternion.Euler(13.946f,0,0);;
+					transform.localRotation = shotCamRot;
 
 					if(transform.localRotation == shotCamRot)
 					{
@@ -390,7 +390,7 @@ public class MenuCam : MonoBehaviour {
 			{
 				transform.SetParent(CAM.transform);
 				transform.localPosition = returnCapPos;
-				transform.localRotation = Quaternion.Euler(13.946f,0,0);
+				transform.localRotation = shotCamRot;
 				
 				boxButton.transform.SetParent(transform);
 				CAM.GetComponent<camTest>().enabled = true;

@@ -573,10 +573,10 @@ public class MenuCamUI : MonoBehaviour
                                 {
                                     transform.localPosition = new Vector3(0f, 0.8f, -5f);
                                 }
-                                transform.localRotation = Quaternion.Euler(7, 0, 0);
+                                transform.localRotation = shotCamRot;
                                 GameCamera.GetComponent<TouchCam>().enabled = true;
-                                // The local rotation was just set to 7° pitch, the same as
-                                // shotCamRot, so this check passes on the same frame.
+                                // The local rotation was just set to shotCamRot, so this
+                                // check passes on the same frame.
                                 if (transform.localRotation.eulerAngles.x > shotCamRot.eulerAngles.x - 0.06f)
                                 {
                                     if (transform.localRotation.eulerAngles.x < shotCamRot.eulerAngles.x + 0.06)
@@ -622,7 +622,7 @@ public class MenuCamUI : MonoBehaviour
                     {
                         transform.SetParent(GameCamera.transform);
                         transform.localPosition = returnCapPos;
-                        transform.localRotation = Quaternion.Euler(7, 0, 0);
+                        transform.localRotation = shotCamRot;
                         GameCamera.GetComponent<camTest>().enabled = true;
                         GameCamera.GetComponent<TouchCam>().enabled = true;
                         gameObject.GetComponent<TCamUI>().enabled = true;
@@ -1001,7 +1001,7 @@ public class MenuCamUI : MonoBehaviour
         if (clen > 0)
         {
             Transform gT = new GameObject().transform;
-            gT.position = new Vector3(0, 0, 0);
+            gT.position = Vector3.zero;
             foreach (Collider col in colliders)
             {
                 gT.position += col.transform.position;

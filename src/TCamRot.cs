@@ -85,7 +85,7 @@ public class TCamRot : MonoBehaviour
                 // regardless of how far the finger moves.
                 if (hit1.transform == null && yt > 0)
                 {
-                    transform.Rotate(Vector3.right * -1 * Time.deltaTime * sensY);
+                    transform.Rotate(Vector3.left * Time.deltaTime * sensY);
                     
                 }
 
@@ -104,7 +104,7 @@ public class TCamRot : MonoBehaviour
 
                 if (hit3.transform == null && xt < 0)
                 {
-                    transform.Rotate(Vector3.up * -1 * Time.deltaTime * sensX);
+                    transform.Rotate(Vector3.down * Time.deltaTime * sensX);
 
                 }
 
