@@ -366,12 +366,12 @@ public class MenuCam : MonoBehaviour {
 			// paused frame.
 			returnCamRot = Quaternion.Euler(transform.rotation.eulerAngles.x + CAM.transform.rotation.eulerAngles.x,CAM.transform.rotation.eulerAngles.y, CAM.transform.rotation.eulerAngles.z);
 			
-			Quaternion xz = Quaternion.Euler(PMenu.transform.rotation.eulerAngles.x + 14, PMenu.transform.rotation.eulerAngles.y, PMenu.transform.rotation.eulerAngles.z);
+			Quaternion pmenuR = Quaternion.Euler(PMenu.transform.rotation.eulerAngles.x + 14, PMenu.transform.rotation.eulerAngles.y, PMenu.transform.rotation.eulerAngles.z);
 			
 			ButtonVis(0);
 			
 			
-			MenuRot(xz);
+			MenuRot(pmenuR);
 			
 			// LerpFromTo resets its timer on every call, so each frame covers deltaTime/spd of the
 			// remaining distance. At 60 fps with spd 0.2 that is about 0.083, which gives an eased
@@ -464,15 +464,15 @@ public class MenuCam : MonoBehaviour {
 					{
 						if(Input.GetTouch(0).deltaPosition.x<0)
 						{
-							Vector3 sd = new Vector3(SelObjp.x,SelObjp.y,SelObjp.z+8);
+							Vector3 nextSlot = new Vector3(SelObjp.x,SelObjp.y,SelObjp.z+8);
 							
-							dist = Vector3.Distance(LineOfObj.position,sd);
+							dist = Vector3.Distance(LineOfObj.position,nextSlot);
 							
 							LineOfObj.Translate(Vector3.forward * Time.deltaTime * -Input.GetTouch(0).deltaPosition.x*2f);
 							
 							if(dist< 6.5f)
 							{
-								SelObjp = sd;
+								SelObjp = nextSlot;
 								speed = 15;
 								
 								dvigl = true;
@@ -501,15 +501,15 @@ public class MenuCam : MonoBehaviour {
 					{
 						if(Input.GetTouch(0).deltaPosition.x>0)
 						{
-							Vector3 sd = new Vector3(SelObjp.x,SelObjp.y,SelObjp.z-8);
+							Vector3 nextSlot = new Vector3(SelObjp.x,SelObjp.y,SelObjp.z-8);
 							
-							dist = Vector3.Distance(LineOfObj.position,sd);
+							dist = Vector3.Distance(LineOfObj.position,nextSlot);
 							
 							LineOfObj.Translate(Vector3.back * Time.deltaTime * Input.GetTouch(0).deltaPosition.x*2f);
 							
 							if(dist< 6.5f)
 							{
-								SelObjp = sd;
+								SelObjp = nextSlot;
 								speed = 15;
 								
 								dvigr = true;

@@ -154,8 +154,8 @@ public class MenuCamBackUp : MonoBehaviour {
         {
             if (Input.touchCount == 1)
             {
-                var Touch = Input.GetTouch(0);
-                if (Touch.phase == TouchPhase.Moved)
+                var touch = Input.GetTouch(0);
+                if (touch.phase == TouchPhase.Moved)
                 {
                     deltapost = Input.GetTouch(0).deltaPosition;
                     // A fast swipe, more than 10 pixels in one frame, commits a whole slot at
@@ -176,8 +176,8 @@ public class MenuCamBackUp : MonoBehaviour {
                             if (number < 5)
                             if (Input.GetTouch(0).deltaPosition.x < 0)
                             {
-                                Vector3 contr = new Vector3(SelObjp.x, SelObjp.y, SelObjp.z + 8);
-                                dist = Vector3.Distance(LineOfObj.position, contr);
+                                Vector3 nextSlot = new Vector3(SelObjp.x, SelObjp.y, SelObjp.z + 8);
+                                dist = Vector3.Distance(LineOfObj.position, nextSlot);
                                 // A slow swipe drags the line by the finger's frame delta instead
                                 // of jumping a slot.
                                 LineOfObj.Translate(Vector3.forward * Time.deltaTime * -Input.GetTouch(0).deltaPosition.x * 1);
@@ -186,7 +186,7 @@ public class MenuCamBackUp : MonoBehaviour {
                                 // slot at 8, that happens past z 2.66.
                                 if (dist < 5.34f)
                                 {
-                                    SelObjp = contr;
+                                    SelObjp = nextSlot;
                                     dvigl = true;
                                     enable = false;
                                 }
@@ -207,12 +207,12 @@ public class MenuCamBackUp : MonoBehaviour {
                             if (number > 1)
                             if (Input.GetTouch(0).deltaPosition.x > 0)
                             {
-                                Vector3 contr = new Vector3(SelObjp.x, SelObjp.y, SelObjp.z - 8);
-                                dist = Vector3.Distance(LineOfObj.position, contr);
+                                Vector3 nextSlot = new Vector3(SelObjp.x, SelObjp.y, SelObjp.z - 8);
+                                dist = Vector3.Distance(LineOfObj.position, nextSlot);
                                 LineOfObj.Translate(Vector3.back * Time.deltaTime * Input.GetTouch(0).deltaPosition.x * 1);
                                 if (dist < 5.34f)
                                 {
-                                    SelObjp = contr;
+                                    SelObjp = nextSlot;
                                     dvigr = true;
                                     enable = false;
                                 }

@@ -138,11 +138,11 @@ public class MenuCamUI : MonoBehaviour
     }
 
     /// <summary>
-    /// Multiplier that cancels slow motion. Time.deltaTime shrinks with timeScale, so t scales the
-    /// Slerp and Lerp fractions back up. For example, at timeScale 0.25, t = 4 and the product
+    /// Multiplier that cancels slow motion. Time.deltaTime shrinks with timeScale, so this scales
+    /// the Slerp and Lerp fractions back up. For example, at timeScale 0.25 it is 4 and the product
     /// matches normal speed.
     /// </summary>
-    private float t = 1f;
+    private float timeScaleFactor = 1f;
     /// <summary>
     /// Blocks a second step until the finger that triggered the last step lifts.
     /// </summary>
@@ -152,11 +152,11 @@ public class MenuCamUI : MonoBehaviour
     {
         if (Time.timeScale != 1f && Time.timeScale != 0f)
         {
-            t = 1f / Time.timeScale;
+            timeScaleFactor = 1f / Time.timeScale;
         }
         else
         {
-            t = 1f;
+            timeScaleFactor = 1f;
         }
         posCamV = posCam.position;
         pnumber = number;
@@ -715,12 +715,12 @@ public class MenuCamUI : MonoBehaviour
                     {
                         if (Input.GetTouch(0).deltaPosition.x < 0)
                         {
-                            Vector3 bottom = new Vector3(SelectedObjPosition.x, SelectedObjPosition.y, SelectedObjPosition.z + 8);
-                            dist = Vector3.Distance(LineOfObj.position, bottom);
+                            Vector3 nextSlot = new Vector3(SelectedObjPosition.x, SelectedObjPosition.y, SelectedObjPosition.z + 8);
+                            dist = Vector3.Distance(LineOfObj.position, nextSlot);
                             LineOfObj.Translate(Vector3.forward * Time.deltaTime * -Input.GetTouch(0).deltaPosition.x * 2f);
                             if (dist < 6.5f)
                             {
-                                SelectedObjPosition = bottom;
+                                SelectedObjPosition = nextSlot;
                                 speed = 15f;
                                 dvigl = true;
                                 enable = false;
@@ -745,12 +745,12 @@ public class MenuCamUI : MonoBehaviour
                     {
                         if (Input.GetTouch(0).deltaPosition.x > 0)
                         {
-                            Vector3 top = new Vector3(SelectedObjPosition.x, SelectedObjPosition.y, SelectedObjPosition.z - 8);
-                            dist = Vector3.Distance(LineOfObj.position, top);
+                            Vector3 nextSlot = new Vector3(SelectedObjPosition.x, SelectedObjPosition.y, SelectedObjPosition.z - 8);
+                            dist = Vector3.Distance(LineOfObj.position, nextSlot);
                             LineOfObj.Translate(Vector3.back * Time.deltaTime * Input.GetTouch(0).deltaPosition.x * 2f);
                             if (dist < 6.5f)
                             {
-                                SelectedObjPosition = top;
+                                SelectedObjPosition = nextSlot;
                                 speed = 15f;
                                 dvigr = true;
                                 enable = false;
@@ -859,7 +859,7 @@ public class MenuCamUI : MonoBehaviour
     /// </summary>
     void MenuRot(Quaternion qa)
     {
-        transform.rotation = Quaternion.Slerp(transform.rotation, qa,  rotSpeed * Time.deltaTime * t);
+        transform.rotation = Quaternion.Slerp(transform.rotation, qa,  rotSpeed * Time.deltaTime * timeScaleFactor);
     }
     /// <summary>
     /// Skips starting the sound if it is already playing, because the callers run it on taps that
@@ -884,7 +884,7 @@ public class MenuCamUI : MonoBehaviour
     /// </summary>
     void SunRot(Quaternion qu)
     {
-        svet.rotation = Quaternion.Slerp(svet.rotation, qu, rotSpeed * Time.deltaTime * t);
+        svet.rotation = Quaternion.Slerp(svet.rotation, qu, rotSpeed * Time.deltaTime * timeScaleFactor);
     }
     void SwipeObj(Vector3 zl)
     {
@@ -893,8 +893,9 @@ public class MenuCamUI : MonoBehaviour
 
     /// <summary>
     /// elapsedTime starts at zero on every call, so the fraction is deltaTime / spd, capped at 1,
-    /// and then scaled by t. Each frame covers that share of the remaining distance, about 8% at
-    /// 0.016 s with spd 0.2. Like MenuRot, it eases in and needs a tolerance check to finish.
+    /// and then scaled by timeScaleFactor. Each frame covers that share of the remaining distance,
+    /// about 8% at 0.016 s with spd 0.2. Like MenuRot, it eases in and needs a tolerance check to
+    /// finish.
     /// </summary>
     void LerpFromTo(Transform trz, Vector3 frm, Vector3 to, float spd)
     {
@@ -907,7 +908,7 @@ public class MenuCamUI : MonoBehaviour
         }
         
         float percentage = elapsedTime / spd;
-        trz.position = Vector3.Lerp(frm, to, percentage * t);
+        trz.position = Vector3.Lerp(frm, to, percentage * timeScaleFactor);
 
     }
     

@@ -63,8 +63,8 @@ public class TCamForDes : MonoBehaviour
 
         if (Input.touchCount == 1)
         {
-            Touch touch1 = Input.GetTouch(0);
-            var deltaPos = touch1.deltaPosition.magnitude;
+            Touch touch0 = Input.GetTouch(0);
+            var deltaPos = touch0.deltaPosition.magnitude;
 
             // Any frame with a move over 0.5 pixels turns the touch into a drag, and shot stays
             // false until every finger is lifted.

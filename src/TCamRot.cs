@@ -24,12 +24,12 @@ public class TCamRot : MonoBehaviour
     public RaycastHit hit0;
 
     
-    private RaycastHit hit1;
+    private RaycastHit hitDown;
 
-    private RaycastHit hit2;
-    private RaycastHit hit3;
+    private RaycastHit hitLeft;
+    private RaycastHit hitRight;
 
-    private RaycastHit hit4;
+    private RaycastHit hitUp;
     public float xt;
     public float yt;
     public float dist;
@@ -65,10 +65,10 @@ public class TCamRot : MonoBehaviour
        
         // Rays are cast from the main camera's position along this object's axes; a hit within
         // dist blocks turning toward that side.
-        Physics.Raycast(Camera.main.transform.position, transform.TransformDirection(Vector3.down), out hit1, dist);
-        Physics.Raycast(Camera.main.transform.position, transform.TransformDirection(Vector3.left), out hit2, dist);
-        Physics.Raycast(Camera.main.transform.position, transform.TransformDirection(Vector3.right), out hit3, dist);
-        Physics.Raycast(Camera.main.transform.position, transform.TransformDirection(Vector3.up), out hit4, dist);
+        Physics.Raycast(Camera.main.transform.position, transform.TransformDirection(Vector3.down), out hitDown, dist);
+        Physics.Raycast(Camera.main.transform.position, transform.TransformDirection(Vector3.left), out hitLeft, dist);
+        Physics.Raycast(Camera.main.transform.position, transform.TransformDirection(Vector3.right), out hitRight, dist);
+        Physics.Raycast(Camera.main.transform.position, transform.TransformDirection(Vector3.up), out hitUp, dist);
 
 
 
@@ -83,26 +83,26 @@ public class TCamRot : MonoBehaviour
 
                 // Turning is a fixed rate of sensY degrees per second in the drag direction,
                 // regardless of how far the finger moves.
-                if (hit1.transform == null && yt > 0)
+                if (hitDown.transform == null && yt > 0)
                 {
                     transform.Rotate(Vector3.left * Time.deltaTime * sensY);
                     
                 }
 
-                if (hit4.transform == null && yt < 0)
+                if (hitUp.transform == null && yt < 0)
                 {
                     transform.Rotate(Vector3.right  * Time.deltaTime * sensY);                  
                     
                 }
 
-                if (hit2.transform == null && xt > 0)
+                if (hitLeft.transform == null && xt > 0)
                 {
                     transform.Rotate(Vector3.up * Time.deltaTime * sensX);
 
                 }
 
 
-                if (hit3.transform == null && xt < 0)
+                if (hitRight.transform == null && xt < 0)
                 {
                     transform.Rotate(Vector3.down * Time.deltaTime * sensX);
 
@@ -116,7 +116,7 @@ public class TCamRot : MonoBehaviour
     }
 
         /// <summary>
-        /// Only three of the four check rays are drawn; the up ray used for hit4 has no gizmo.
+        /// Only three of the four check rays are drawn; the up ray used for hitUp has no gizmo.
         /// </summary>
         void OnDrawGizmos()
         {

@@ -162,8 +162,8 @@ public class TCamUI : MonoBehaviour
 
         if (Input.touchCount == 1)
         {
-            Touch touch1 = Input.GetTouch(0);
-            var deltaPos = touch1.deltaPosition.magnitude;
+            Touch touch0 = Input.GetTouch(0);
+            var deltaPos = touch0.deltaPosition.magnitude;
 
             if(deltaPos > 0.4f)
             {

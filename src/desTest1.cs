@@ -22,12 +22,12 @@ public class desTest1 : MonoBehaviour
         {
             foreach (Rigidbody r in detal)
             {
-                Vector3 i = r.transform.position - centr.position;
+                Vector3 offset = r.transform.position - centr.position;
                 float dist;
 
                 // A part stops once it is 3 from centr.
-                dist = i.magnitude;
-                if (dist < 3) r.transform.Translate(i * Time.deltaTime, Space.World);
+                dist = offset.magnitude;
+                if (dist < 3) r.transform.Translate(offset * Time.deltaTime, Space.World);
             }
         }
     }
