@@ -609,14 +609,14 @@ public class MenuCam : MonoBehaviour {
 	}
 	
 
-	void MenuRot(Quaternion qa)
+	void MenuRot(Quaternion target)
 	{
-		transform.rotation = Quaternion.Slerp(transform.rotation, qa, Time.deltaTime *rotSpeed);
+		transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime *rotSpeed);
 	}
 	
-	void SwipeObj(Vector3 zl)
+	void SwipeObj(Vector3 direction)
 	{
-		LineOfObj.Translate(zl * Time.deltaTime * 10);
+		LineOfObj.Translate(direction * Time.deltaTime * 10);
 	}
 	
 	void LerpFromTo(Vector3 frm, Vector3 to, float spd )
@@ -633,12 +633,12 @@ public class MenuCam : MonoBehaviour {
 		transform.position = Vector3.Lerp(frm, to, tr);
 	}
 
-	void ChangeLayerMenu(int i)
+	void ChangeLayerMenu(int layer)
 	{
 		for(int k =0;k<menuColls.Length;k++)
 		{
 			
-			menuColls[k].gameObject.layer = i;
+			menuColls[k].gameObject.layer = layer;
 		}
 	}
 	

@@ -272,15 +272,15 @@ public class MenuCamBackUp : MonoBehaviour {
         }
     }
 
-    void MenuRot(Quaternion qa)
+    void MenuRot(Quaternion target)
     {
         // Each frame covers deltaTime * rotSpeed of the remaining angle, so the rotation eases in
         // without landing exactly. For example, rotSpeed 5 at 60 fps covers about 8% per frame,
         // and Slerp clamps any fraction above 1.
-        transform.rotation = Quaternion.Slerp(transform.rotation, qa, Time.deltaTime * rotSpeed);
+        transform.rotation = Quaternion.Slerp(transform.rotation, target, Time.deltaTime * rotSpeed);
     }
-    void SwipeObj(Vector3 zl)
+    void SwipeObj(Vector3 direction)
     {
-        LineOfObj.Translate(zl * Time.deltaTime * 10);
+        LineOfObj.Translate(direction * Time.deltaTime * 10);
     }
 }

@@ -857,9 +857,9 @@ public class MenuCamUI : MonoBehaviour
     /// ever more slowly and never lands on it exactly. This is why states compare angles against
     /// small tolerances. For example, rotSpeed 5 at 0.016 s covers 8% per frame.
     /// </summary>
-    void MenuRot(Quaternion qa)
+    void MenuRot(Quaternion target)
     {
-        transform.rotation = Quaternion.Slerp(transform.rotation, qa,  rotSpeed * Time.deltaTime * timeScaleFactor);
+        transform.rotation = Quaternion.Slerp(transform.rotation, target,  rotSpeed * Time.deltaTime * timeScaleFactor);
     }
     /// <summary>
     /// Skips starting the sound if it is already playing, because the callers run it on taps that
@@ -882,13 +882,13 @@ public class MenuCamUI : MonoBehaviour
     /// <summary>
     /// Turns the light with the same easing and speed as the camera, so both arrive together.
     /// </summary>
-    void SunRot(Quaternion qu)
+    void SunRot(Quaternion target)
     {
-        svet.rotation = Quaternion.Slerp(svet.rotation, qu, rotSpeed * Time.deltaTime * timeScaleFactor);
+        svet.rotation = Quaternion.Slerp(svet.rotation, target, rotSpeed * Time.deltaTime * timeScaleFactor);
     }
-    void SwipeObj(Vector3 zl)
+    void SwipeObj(Vector3 direction)
     {
-        LineOfObj.Translate(zl * Time.deltaTime * 10);
+        LineOfObj.Translate(direction * Time.deltaTime * 10);
     }
 
     /// <summary>
@@ -957,17 +957,17 @@ public class MenuCamUI : MonoBehaviour
     /// Shows or hides each option slider and label and the canvas Back button together. Callers
     /// pass true when the camera nears an options view and false when leaving it.
     /// </summary>
-    public void OptionsTug(bool bl)
+    public void OptionsTug(bool show)
     {
-        opt.transform.FindChild("SenseT").gameObject.SetActive(bl);
-        opt.transform.FindChild("SenseS").gameObject.SetActive(bl);
-        opt.transform.FindChild("SoundT").gameObject.SetActive(bl);
-        opt.transform.FindChild("SoundS").gameObject.SetActive(bl);
-        opt.transform.FindChild("MusicT").gameObject.SetActive(bl);
-        opt.transform.FindChild("MusicS").gameObject.SetActive(bl);
-        opt.transform.FindChild("ToggleFPS").gameObject.SetActive(bl);
-        opt.transform.FindChild("MirrorUI").gameObject.SetActive(bl);
-        canv.transform.FindChild("Back").gameObject.SetActive(bl);
+        opt.transform.FindChild("SenseT").gameObject.SetActive(show);
+        opt.transform.FindChild("SenseS").gameObject.SetActive(show);
+        opt.transform.FindChild("SoundT").gameObject.SetActive(show);
+        opt.transform.FindChild("SoundS").gameObject.SetActive(show);
+        opt.transform.FindChild("MusicT").gameObject.SetActive(show);
+        opt.transform.FindChild("MusicS").gameObject.SetActive(show);
+        opt.transform.FindChild("ToggleFPS").gameObject.SetActive(show);
+        opt.transform.FindChild("MirrorUI").gameObject.SetActive(show);
+        canv.transform.FindChild("Back").gameObject.SetActive(show);
     }
     /// <summary>
     /// Canvas Back handler. It hides the option widgets first, then returns to the pause menu when

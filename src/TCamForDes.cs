@@ -374,9 +374,9 @@ public class TCamForDes : MonoBehaviour
     /// Moves the timescale 10% of the way to the target each frame, e.g. 1 toward 0.05 gives 0.905,
     /// then about 0.82, so the change is a smooth ramp.
     /// </summary>
-    void TimeTune(float acTime)
+    void TimeTune(float targetScale)
     {
-            Time.timeScale = Mathf.Lerp(Time.timeScale, acTime, 0.1f);
+            Time.timeScale = Mathf.Lerp(Time.timeScale, targetScale, 0.1f);
 
             // Keeps physics steps in step with the timescale, 0.02 s at full speed, so slow motion
             // stays smooth and has no large jumps.

@@ -377,11 +377,11 @@ public class TCamUI : MonoBehaviour
         ReActivate(true);
     }
 
-    void TimeTune(float acTime)
+    void TimeTune(float targetScale)
     {
             // Moves 10% toward the target each frame, e.g. 1 toward 0.0001 gives about 0.9, then
             // about 0.81.
-            Time.timeScale = Mathf.Lerp(Time.timeScale, acTime, 0.1f);
+            Time.timeScale = Mathf.Lerp(Time.timeScale, targetScale, 0.1f);
 
             Time.fixedDeltaTime = 0.02f * Time.timeScale;
         
